@@ -10,6 +10,7 @@ namespace App2
         public App()
         {
             InitializeComponent();
+            MessagingCenter.Subscribe<Helpers.MessagingCenterAlert>(this, "message", async alerta => await MainPage.DisplayAlert(alerta.Title, alerta.Message, alerta.Cancel));
             SetInitPage();
             OneSignal.Current.StartInit("YOUR_ONESIGNAL_APP_ID")
   .EndInit();

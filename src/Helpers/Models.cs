@@ -8,7 +8,7 @@ namespace App2.Helpers
 {
     /// <summary>
     /// Shared app settings. The static constructor sets the defaults, and a successful version
-    /// check replaces LinkApp and URLLista.
+    /// check replaces LinkApp and URLLista, which RestApi.RunApi downloads.
     /// </summary>
     public static class Aplicativo
     {
@@ -37,6 +37,14 @@ namespace App2.Helpers
             get;
             set;
         }
+        /// <summary>
+        /// Where RestApi.RunVersao reads the version reply.
+        /// </summary>
+        public static string URLVersao
+        {
+            get;
+            set;
+        }
         public static ItemsFavoritosViewModel viewModel
         {
             get;
@@ -48,6 +56,7 @@ namespace App2.Helpers
             Title = "TV Play";
             LinkApp = "https://play.google.com/store/apps/details?id=com.exampleapps.assistir";
             URLLista = "https://pastebin.com/raw/LISTA0001";
+            URLVersao = "https://pastebin.com/raw/VERSAO001";
         }
         public static string Descriptografa(String Texto)
         {

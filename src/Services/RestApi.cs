@@ -14,7 +14,7 @@ namespace App2.Services
     {
         public async Task RunApi()
         {
-            string url = "https://pastebin.com/raw/LISTA0001";
+            string url = Aplicativo.URLLista;
             try
             {
                 // The cut-off is compared with the device's local clock. Until then, only the
@@ -128,7 +128,7 @@ namespace App2.Services
         {
             try
             {
-                var uri = new Uri("https://pastebin.com/raw/VERSAO001");
+                var uri = new Uri(Aplicativo.URLVersao);
                 using (var client = new HttpClient())
                 {
                     var response = await client.GetAsync(uri);

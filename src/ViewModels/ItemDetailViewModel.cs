@@ -5,6 +5,7 @@ using App2.Services;
 using Xamarin.Forms;
 using App2.Views;
 using App2.Helpers;
+using MvvmHelpers;
 namespace App2.ViewModels
 {
 	/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Android.Content;
 
 using App2.Controls;
 using App2.Helpers;
