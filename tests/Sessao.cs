@@ -27,8 +27,6 @@ namespace App2.Tests
             Aparelho = new Aparelho(dados, servidor, escrito);
         }
 
-        public string DiretorioBD => Aparelho.DiretorioBD;
-
         /// <summary>
         /// Encodes url as the downloaded list does, for Aplicativo.Descriptografa.
         /// </summary>
