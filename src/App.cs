@@ -21,7 +21,9 @@ namespace App2
             // An empty category table means nothing has been chosen yet, so the search screen
             // opens; async void returns at this await, so the constructor finishes before any page
             // is set.
-            var cats = await new Repository<Models.Category>().Count();
+            var repositorio = new Repository<Models.Category>();
+            var cats = await repositorio.Count();
+            repositorio.Dispose();
 
             if(cats == 0)
             {

@@ -32,7 +32,7 @@ namespace App2.Tests
         [InlineData(0, null, Conexao, 1)]
         [InlineData(503, "", Manutencao, 1)]
         [InlineData(200, "[]", Conexao, 1)]
-        [InlineData(200, "[{\"Id\":\"-1\",\"Name\":\"[]\"}]", Conexao, 0)]
+        [InlineData(200, "[{\"Id\":\"-1\",\"Name\":\"[]\"}]", Conexao, 1)]
         public void UmaListaQueNaoVemMostraSeuAlerta(int status, string corpo, string alerta, int categoriasGuardadas)
         {
             using (var servidor = new Servidor())

@@ -62,6 +62,12 @@ namespace App2.Tests
             return total;
         }
 
+        /// <summary>
+        /// The handles of this process that hold the phone's database open (Linux's /proc).
+        /// </summary>
+        public int Conexoes() => new DirectoryInfo("/proc/self/fd").GetFileSystemInfos()
+            .Count(fd => fd.LinkTarget == Path.Combine(Aparelho.DiretorioBD, "database_tvplay_new.db3"));
+
         public void Ligar() => Aparelho.Ligar();
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using App2.Helpers;
 using App2.Models;
 using App2.ViewModels;
@@ -56,8 +57,13 @@ namespace App2.Tests
 
             sessao.Fazer("tocar 1");
             Assert.DoesNotContain("FUTEBOL", sessao.Esperar("==== NOTÍCIAS\n1. JORNAL DIA\n2. JORNAL NOITE\n"));
+            sessao.Esperar(() => sessao.Contar<RetVersao>() == 1, () => "A versão não foi guardada.");
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            var conexoes = sessao.Conexoes();
             sessao.Fazer("tocar 1");
             Assert.DoesNotContain("Futebol", sessao.Esperar("==== JORNAL DIA\n1. Jornal ao vivo\n"));
+            Assert.True(sessao.Conexoes() <= conexoes, "A lista dos vídeos deixou sua conexão aberta.");
             sessao.Fazer("tocar 1");
             sessao.Esperar("[player] http://stream.example/v1.m3u8");
         }

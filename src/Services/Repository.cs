@@ -177,10 +177,11 @@ namespace App2.Services
             return await Task.FromResult(_conexao.Table<T>().Where(filter).Count());
         }
         /// <summary>
-        /// This only suppresses finalization. The connection is not closed here.
+        /// Closes this repository's connection.
         /// </summary>
         public void Dispose()
         {
+            _conexao.Dispose();
             GC.SuppressFinalize(this);
         }
 

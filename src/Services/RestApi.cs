@@ -80,6 +80,15 @@ namespace App2.Services
                         if (response.IsSuccessStatusCode)
                         {
                             List<Video> listaItem = JsonConvert.DeserializeObject<List<Video>>(content);
+                            // The paste carries two reserved entries. Id "-1" holds the category
+                            // list as JSON in its Name, and Id "-2" holds the subcategories. Both
+                            // are read before anything stored is deleted, and removed before the
+                            // rest are stored as videos. If either is missing or malformed, the
+                            // code fails, the stored list stays and the connection alert is shown.
+                            var vid = listaItem.Find(m => m.Id.Equals("-1"));
+                            var listaCategoria = JsonConvert.DeserializeObject<List<Category>>(vid.Name);
+                            var vid2 = listaItem.Find(m => m.Id.Equals("-2"));
+                            var listaSubCategoria = JsonConvert.DeserializeObject<List<SubCategory>>(vid2.Name);
                             // Old rows are removed only when the download has entries, so an empty
                             // list keeps the stored data. The delete must come before the inserts
                             // below, or the new rows would be wiped.
@@ -90,15 +99,7 @@ namespace App2.Services
                                 new Repository<SubCategory>().DeleteAllItemAsync("SubCategory");
                                 new Repository<Category>().DeleteAllItemAsync("Category");
                             }
-                            // The paste carries two reserved entries. Id "-1" holds the category
-                            // list as JSON in its Name, and Id "-2" holds the subcategories. Both
-                            // are removed before the rest are stored as videos. If either is
-                            // missing, the code fails and the connection alert is shown.
-                            var vid = listaItem.Find(m => m.Id.Equals("-1"));
-                            var listaCategoria = JsonConvert.DeserializeObject<List<Category>>(vid.Name);
                             listaItem.Remove(vid);
-                            var vid2 = listaItem.Find(m => m.Id.Equals("-2"));
-                            var listaSubCategoria = JsonConvert.DeserializeObject<List<SubCategory>>(vid2.Name);
                             listaItem.Remove(vid2);
                             new Repository<Category>().AddItem1AllAsync(listaCategoria);
                             new Repository<SubCategory>().AddItem3AllAsync(listaSubCategoria);

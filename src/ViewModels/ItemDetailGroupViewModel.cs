@@ -1,5 +1,4 @@
 using App2.Models;
-using App2.Services;
 
 namespace App2.ViewModels
 {
@@ -8,7 +7,7 @@ namespace App2.ViewModels
     /// </summary>
     public class ItemDetailGroupViewModel : ItemsViewModel<SubCategory>
     {
-        public ItemDetailGroupViewModel(Category item) : base(item.Name, () => new Repository<SubCategory>().GetSubCategoryAsync(m => m.Category == item.Id))
+        public ItemDetailGroupViewModel(Category item) : base(item.Name, rep => rep.GetSubCategoryAsync(m => m.Category == item.Id))
         {
         }
     }

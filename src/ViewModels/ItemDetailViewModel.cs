@@ -34,6 +34,7 @@ namespace App2.ViewModels
                 return;
 
             IsBusy = true;
+            Repository<Video> rep = null;
 
             try
             {
@@ -41,12 +42,10 @@ namespace App2.ViewModels
                 // instead of the old items.
                 Items.Clear();
 
-                var rep = new Repository<Video>();
+                rep = new Repository<Video>();
                 // Item must be set. With a null Item the filter throws, and the catch shows the
                 // error alert.
                 Items.ReplaceRange(await rep.GetVideosAsync(m => m.TvgId.Equals(Item.Name)));
-
-                rep.Dispose();
 
             }
             catch (Exception)
@@ -60,6 +59,7 @@ namespace App2.ViewModels
             }
             finally
             {
+                rep?.Dispose();
                 IsBusy = false;
             }
         }

@@ -1,5 +1,4 @@
 using App2.Models;
-using App2.Services;
 
 namespace App2.ViewModels
 {
@@ -8,7 +7,7 @@ namespace App2.ViewModels
     /// </summary>
     public class ItemsFavoritosViewModel : ItemsViewModel<Favorito>
     {
-        public ItemsFavoritosViewModel() : base("FAVORITOS", () => new Repository<Favorito>().GetFavoritosAsync())
+        public ItemsFavoritosViewModel() : base("FAVORITOS", rep => rep.GetFavoritosAsync())
         {
         }
     }

@@ -1,5 +1,4 @@
 using App2.Models;
-using App2.Services;
 
 namespace App2.ViewModels
 {
@@ -8,7 +7,7 @@ namespace App2.ViewModels
     /// </summary>
     public class ItemsFilmesViewModel : ItemsViewModel<Category>
     {
-        public ItemsFilmesViewModel() : base("FILMES", () => new Repository<Category>().GetCategoryAsync("filmes"))
+        public ItemsFilmesViewModel() : base("FILMES", rep => rep.GetCategoryAsync("filmes"))
         {
         }
     }

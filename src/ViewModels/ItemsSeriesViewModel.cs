@@ -1,5 +1,4 @@
 using App2.Models;
-using App2.Services;
 
 namespace App2.ViewModels
 {
@@ -8,7 +7,7 @@ namespace App2.ViewModels
     /// </summary>
     public class ItemsSeriesViewModel : ItemsViewModel<Category>
     {
-        public ItemsSeriesViewModel() : base("SÉRIES", () => new Repository<Category>().GetCategoryAsync("series"))
+        public ItemsSeriesViewModel() : base("SÉRIES", rep => rep.GetCategoryAsync("series"))
         {
         }
     }

@@ -1,5 +1,4 @@
 using App2.Models;
-using App2.Services;
 
 namespace App2.ViewModels
 {
@@ -8,7 +7,7 @@ namespace App2.ViewModels
     /// </summary>
     public class ItemsTvViewModel : ItemsViewModel<Category>
     {
-        public ItemsTvViewModel() : base("TV", () => new Repository<Category>().GetCategoryAsync("tv"))
+        public ItemsTvViewModel() : base("TV", rep => rep.GetCategoryAsync("tv"))
         {
         }
     }

@@ -2,21 +2,23 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using App2.Helpers;
+using App2.Services;
 using MvvmHelpers;
 using Xamarin.Forms;
 
 namespace App2.ViewModels
 {
     /// <summary>
-    /// The body the list view models share: LoadItemsCommand refills Items from the database.
+    /// The body the list view models share: LoadItemsCommand refills Items from the database,
+    /// through a repository that it closes afterwards.
     /// </summary>
-    public class ItemsViewModel<T> : BaseViewModel
+    public class ItemsViewModel<T> : BaseViewModel where T : class, new()
     {
         public ObservableRangeCollection<T> Items { get; set; }
         public Command LoadItemsCommand { get; set; }
-        readonly Func<Task<List<T>>> carregar;
+        readonly Func<Repository<T>, Task<List<T>>> carregar;
 
-        public ItemsViewModel(string title, Func<Task<List<T>>> carregar)
+        public ItemsViewModel(string title, Func<Repository<T>, Task<List<T>>> carregar)
         {
             Title = title;
             this.carregar = carregar;
@@ -30,11 +32,13 @@ namespace App2.ViewModels
                 return;
 
             IsBusy = true;
+            Repository<T> rep = null;
 
             try
             {
                 Items.Clear();
-                Items.ReplaceRange(await carregar());
+                rep = new Repository<T>();
+                Items.ReplaceRange(await carregar(rep));
             }
             catch (Exception)
             {
@@ -47,6 +51,7 @@ namespace App2.ViewModels
             }
             finally
             {
+                rep?.Dispose();
                 IsBusy = false;
             }
         }

@@ -19,7 +19,9 @@ namespace App2.Views
         async void OnTextChanged(object sender, TextChangedEventArgs e)
         {
             var texto = e.NewTextValue ?? "";
-            ItemsListView.ItemsSource = await new Repository<Video>().GetVideosAsync(m => m.Name.Contains(texto));
+            var rep = new Repository<Video>();
+            ItemsListView.ItemsSource = await rep.GetVideosAsync(m => m.Name.Contains(texto));
+            rep.Dispose();
         }
 
         async void OnItemSelected(object sender, SelectedItemChangedEventArgs args)

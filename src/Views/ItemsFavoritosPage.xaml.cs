@@ -62,7 +62,7 @@ namespace App2.Views
                     await repF.DeleteItemAsync(itemF);
                     if (Aplicativo.viewModel != null)
                         Aplicativo.viewModel.LoadItemsCommand.Execute(null);
-                    rep.Dispose();
+                    repF.Dispose();
                     return;
                 }
                 rep.Dispose();
