@@ -89,9 +89,10 @@ namespace App2.Services
                             var listaCategoria = JsonConvert.DeserializeObject<List<Category>>(vid.Name);
                             var vid2 = listaItem.Find(m => m.Id.Equals("-2"));
                             var listaSubCategoria = JsonConvert.DeserializeObject<List<SubCategory>>(vid2.Name);
-                            // Old rows are removed only when the download has entries, so an empty
-                            // list keeps the stored data. The delete must come before the inserts
-                            // below, or the new rows would be wiped.
+                            // Old rows are removed only when the download has entries. An empty
+                            // list has already failed above, at the reserved entries, so it keeps
+                            // the stored data. The delete must come before the inserts below, or the
+                            // new rows would be wiped.
                             if (listaItem.Count > 0)
                             {
                                 //exclui os antigos
