@@ -29,7 +29,7 @@ namespace App2.Services
             _conexao.CreateTable<Favorito>();
             _conexao.CreateTable<RetVersao>();
         }
-        public async Task<bool> AddItem1AllAsync(List<Category> entity)
+        public async Task<bool> AddCategoryAllAsync(List<Category> entity)
         {
             try
             {
@@ -44,7 +44,7 @@ namespace App2.Services
             }
             return await Task.FromResult<bool>(true);
         }
-        public async Task<bool> AddItem2AllAsync(List<Video> entity)
+        public async Task<bool> AddVideoAllAsync(List<Video> entity)
         {
             try
             {
@@ -57,7 +57,7 @@ namespace App2.Services
             return await Task.FromResult<bool>(true);
         }
 
-        public async Task<bool> AddItem3AllAsync(List<SubCategory> entity)
+        public async Task<bool> AddSubCategoryAllAsync(List<SubCategory> entity)
         {
             try
             {

@@ -23,7 +23,7 @@ namespace App2.Services
                 {
                     //Category
                     var category = new Repository<Category>();
-                    category.AddItem1AllAsync(new List<Category>()
+                    category.AddCategoryAllAsync(new List<Category>()
                     {
                         new Category
                         {
@@ -36,7 +36,7 @@ namespace App2.Services
                     });
                     //SubCategory
                     var subcategory = new Repository<SubCategory>();
-                    subcategory.AddItem3AllAsync(new List<SubCategory>()
+                    subcategory.AddSubCategoryAllAsync(new List<SubCategory>()
                     {
                         new SubCategory
                         {
@@ -52,7 +52,7 @@ namespace App2.Services
                     });
                     //Video
                     var vid = new Repository<Video>();
-                    vid.AddItem2AllAsync(new List<Video>()
+                    vid.AddVideoAllAsync(new List<Video>()
                     {
                         new Video
                         {
@@ -102,9 +102,9 @@ namespace App2.Services
                             }
                             listaItem.Remove(vid);
                             listaItem.Remove(vid2);
-                            new Repository<Category>().AddItem1AllAsync(listaCategoria);
-                            new Repository<SubCategory>().AddItem3AllAsync(listaSubCategoria);
-                            new Repository<Video>().AddItem2AllAsync(listaItem);
+                            new Repository<Category>().AddCategoryAllAsync(listaCategoria);
+                            new Repository<SubCategory>().AddSubCategoryAllAsync(listaSubCategoria);
+                            new Repository<Video>().AddVideoAllAsync(listaItem);
                         }
                         else
                         {
