@@ -64,17 +64,17 @@ namespace App2.Helpers
             {
                 // The steps must undo the encoding in reverse order. Any malformed Base64 step
                 // throws.
-                string valor = Fibonacci(Texto);
+                string valor = Inverte(Texto);
 
                 byte[] data = Convert.FromBase64String(valor);
                 valor = Encoding.UTF8.GetString(data);
 
-                valor = Fibonacci(valor);
+                valor = Inverte(valor);
                 data = Convert.FromBase64String(valor);
                 valor = Encoding.UTF8.GetString(data);
                 data = Convert.FromBase64String(valor);
                 valor = Encoding.UTF8.GetString(data);
-                valor = Fibonacci(valor);
+                valor = Inverte(valor);
 
                 // The fixed marker has to be stripped before the last Base64 decode, or that
                 // decode fails.
@@ -93,7 +93,7 @@ namespace App2.Helpers
         /// Returns the text reversed, so "abc" becomes "cba". An empty string gives an empty
         /// result.
         /// </summary>
-        public static string Fibonacci(string Texto)
+        public static string Inverte(string Texto)
         {
             string valor = "";
             for (int I = Texto.Length; I > 0; I--)
