@@ -85,10 +85,10 @@ namespace App2.Services
                             // are read before anything stored is deleted, and removed before the
                             // rest are stored as videos. If either is missing or malformed, the
                             // code fails, the stored list stays and the connection alert is shown.
-                            var vid = listaItem.Find(m => m.Id.Equals("-1"));
-                            var listaCategoria = JsonConvert.DeserializeObject<List<Category>>(vid.Name);
-                            var vid2 = listaItem.Find(m => m.Id.Equals("-2"));
-                            var listaSubCategoria = JsonConvert.DeserializeObject<List<SubCategory>>(vid2.Name);
+                            var entradaCategorias = listaItem.Find(m => m.Id.Equals("-1"));
+                            var listaCategoria = JsonConvert.DeserializeObject<List<Category>>(entradaCategorias.Name);
+                            var entradaSubCategorias = listaItem.Find(m => m.Id.Equals("-2"));
+                            var listaSubCategoria = JsonConvert.DeserializeObject<List<SubCategory>>(entradaSubCategorias.Name);
                             // Old rows are removed only when the download has entries. An empty
                             // list has already failed above, at the reserved entries, so it keeps
                             // the stored data. The delete must come before the inserts below, or the
@@ -100,8 +100,8 @@ namespace App2.Services
                                 new Repository<SubCategory>().DeleteAllItemAsync("SubCategory");
                                 new Repository<Category>().DeleteAllItemAsync("Category");
                             }
-                            listaItem.Remove(vid);
-                            listaItem.Remove(vid2);
+                            listaItem.Remove(entradaCategorias);
+                            listaItem.Remove(entradaSubCategorias);
                             new Repository<Category>().AddCategoryAllAsync(listaCategoria);
                             new Repository<SubCategory>().AddSubCategoryAllAsync(listaSubCategoria);
                             new Repository<Video>().AddVideoAllAsync(listaItem);
