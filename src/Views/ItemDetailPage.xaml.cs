@@ -40,12 +40,12 @@ namespace App2.Views
         /// </summary>
         async void Init()
         {
-            ILoad share = DependencyService.Get<ILoad>();
-            share.OpenLoad2();
+            ILoad load = DependencyService.Get<ILoad>();
+            load.OpenLoad2();
 
             await Task.Delay(4000);
 
-            share.CloseLoad();
+            load.CloseLoad();
         }
 
 

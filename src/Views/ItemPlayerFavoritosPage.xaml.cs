@@ -16,7 +16,7 @@ namespace App2.Views
     public partial class ItemPlayerFavoritosPage : ContentPage
     {
         private Favorito _video;
-        private ToolbarItem toolbarShare;
+        private ToolbarItem toolbarFavorito;
         public ItemPlayerFavoritosPage(Favorito video)
         {
             InitializeComponent();
@@ -36,9 +36,9 @@ namespace App2.Views
             Favorito favorito = await new Repository<Favorito>().Get(m => m.Id.Equals(_video.Id));
             // The icon shows the stored state: "ic_favorite.png" when the item is not in
             // favourites, "ic_favorite2.png" when it is.
-            toolbarShare = new ToolbarItem { Icon = favorito == null ? "ic_favorite.png" : "ic_favorite2.png", Order = ToolbarItemOrder.Primary, };
-            toolbarShare.Clicked += ToolbarFavorito_Clicked;
-            ToolbarItems.Add(toolbarShare);
+            toolbarFavorito = new ToolbarItem { Icon = favorito == null ? "ic_favorite.png" : "ic_favorite2.png", Order = ToolbarItemOrder.Primary, };
+            toolbarFavorito.Clicked += ToolbarFavorito_Clicked;
+            ToolbarItems.Add(toolbarFavorito);
             ILoad load = DependencyService.Get<ILoad>();
             load.OpenLoad2();
             // The loading overlay stays up for a fixed 4000 ms (4 seconds), whatever the load
@@ -50,7 +50,7 @@ namespace App2.Views
         {
             // The item is removed before the awaits and a new one is added at the end, so a second
             // tap cannot start another add or delete while this one runs.
-            ToolbarItems.Remove(toolbarShare);
+            ToolbarItems.Remove(toolbarFavorito);
             Favorito favorito = await new Repository<Favorito>().Get(m => m.Id.Equals(_video.Id));
             if (favorito == null)
             {
@@ -59,8 +59,8 @@ namespace App2.Views
             else
             {
                 Repository<Favorito> rep = new Repository<Favorito>();
-                Favorito favoritoShare = await rep.GetFavoritosAsync(m => m.Id == _video.Id);
-                await new Repository<Favorito>().DeleteItemAsync(favoritoShare);
+                Favorito favoritoGuardado = await rep.GetFavoritosAsync(m => m.Id == _video.Id);
+                await new Repository<Favorito>().DeleteItemAsync(favoritoGuardado);
                 rep.Dispose();
                 
             }
@@ -72,9 +72,9 @@ namespace App2.Views
                 Aplicativo.viewModel.LoadItemsCommand.Execute(null);
             // The icon is the reverse of the state read before the change: an item that was absent
             // (favorito null) is now stored, so it gets the filled icon.
-            toolbarShare = new ToolbarItem { Icon = favorito == null ? "ic_favorite2.png" : "ic_favorite.png", Order = ToolbarItemOrder.Primary, };
-            toolbarShare.Clicked += ToolbarFavorito_Clicked;
-            ToolbarItems.Add(toolbarShare);
+            toolbarFavorito = new ToolbarItem { Icon = favorito == null ? "ic_favorite2.png" : "ic_favorite.png", Order = ToolbarItemOrder.Primary, };
+            toolbarFavorito.Clicked += ToolbarFavorito_Clicked;
+            ToolbarItems.Add(toolbarFavorito);
         }
         private async void ButtonPlay_Clicked(object sender, EventArgs e) {
             IPlayVideo playVideo = DependencyService.Get<IPlayVideo>();

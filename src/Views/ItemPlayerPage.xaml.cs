@@ -16,7 +16,7 @@ namespace App2.Views
     public partial class ItemPlayerPage : ContentPage
     {
         Video _video;
-        ToolbarItem toolbarShare;
+        ToolbarItem toolbarFavorito;
 
 
 
@@ -35,14 +35,14 @@ namespace App2.Views
         async void Init()
         {
             var fav = await new Repository<Favorito>().Get(m => m.Id.Equals(_video.Id));
-            toolbarShare = new ToolbarItem
+            toolbarFavorito = new ToolbarItem
             {
                 Icon = fav == null ? "ic_favorite.png" : "ic_favorite2.png",
                 Order = ToolbarItemOrder.Secondary,
 
             };
-            toolbarShare.Clicked += ToolbarFavorito_Clicked;
-            this.ToolbarItems.Add(toolbarShare);
+            toolbarFavorito.Clicked += ToolbarFavorito_Clicked;
+            this.ToolbarItems.Add(toolbarFavorito);
             ILoad load = DependencyService.Get<ILoad>();
             load.OpenLoad2();
             // The busy indicator is closed after a fixed four seconds, not when loading finishes;
@@ -55,7 +55,7 @@ namespace App2.Views
         {
             // The star item is removed and only re-added after the toggle finishes, so a second
             // tap cannot start an overlapping add or delete.
-            this.ToolbarItems.Remove(toolbarShare);
+            this.ToolbarItems.Remove(toolbarFavorito);
             var fav = await new Repository<Favorito>().Get(m => m.Id.Equals(_video.Id));
             Favorito favorito = fav;
             // favorito keeps the state from before the toggle: null means the item was just added,
@@ -77,8 +77,8 @@ namespace App2.Views
             else
             {
                 var rep = new Repository<Favorito>();
-                var favorit = await rep.GetFavoritosAsync(m => m.Id == _video.Id);
-                await new Repository<Favorito>().DeleteItemAsync(favorit);
+                var favoritoGuardado = await rep.GetFavoritosAsync(m => m.Id == _video.Id);
+                await new Repository<Favorito>().DeleteItemAsync(favoritoGuardado);
                 rep.Dispose();
             }
             await this.DisplayAlert(Aplicativo.Title, $"{(favorito == null ? "Este item foi adicionado aos favoritos!" :"Este item foi removido dos favoritos!")}", "OK");
@@ -91,14 +91,14 @@ namespace App2.Views
             }
 
             // Icons are the reverse of Init because they show the state after this toggle.
-            toolbarShare = new ToolbarItem
+            toolbarFavorito = new ToolbarItem
             {
                 Icon = favorito == null ? "ic_favorite2.png" : "ic_favorite.png",
                 Order = ToolbarItemOrder.Secondary,
 
             };
-            toolbarShare.Clicked += ToolbarFavorito_Clicked;
-            this.ToolbarItems.Add(toolbarShare);
+            toolbarFavorito.Clicked += ToolbarFavorito_Clicked;
+            this.ToolbarItems.Add(toolbarFavorito);
         }
 
         private async void ButtonPlay_Clicked(object sender, EventArgs e)

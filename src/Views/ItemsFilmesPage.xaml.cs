@@ -26,14 +26,14 @@ namespace App2.Views
             // created after that moment; an open page does not gain them later.
             if (DateTime.Now > new DateTime(2018, 2, 21, 18, 0, 0))
             {
-                var addButton = new ToolbarItem
+                var refreshButton = new ToolbarItem
                 {
                     Text = "Atualizar",
                     Order = ToolbarItemOrder.Secondary
                 };
 
-                addButton.Clicked += Refresh_Clicked;
-                this.ToolbarItems.Add(addButton);
+                refreshButton.Clicked += Refresh_Clicked;
+                this.ToolbarItems.Add(refreshButton);
 
                 var shareButton = new ToolbarItem
                 {

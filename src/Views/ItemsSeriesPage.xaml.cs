@@ -40,7 +40,7 @@ namespace App2.Views
 		    var banner = new App2.Controls.AdMobBuddyControl();
 		}
 
-	    private void ToolbarShare_Clicked(object sender, EventArgs ecent)
+	    private void ToolbarShare_Clicked(object sender, EventArgs e)
 	    {
 	        var share = DependencyService.Get<IShare>();
 	        share.ShareLink(App2.Helpers.Aplicativo.Title, App2.Helpers.Aplicativo.Title, App2.Helpers.Aplicativo.LinkApp);

@@ -39,13 +39,13 @@ namespace App2.Views
         async void Button_Clicked(object sender, EventArgs e)
         {
             //Define a variável como o loading espeficíco
-            ILoad share = DependencyService.Get<ILoad>();
+            ILoad load = DependencyService.Get<ILoad>();
             //Mostra a mensagem
-            share.OpenLoad("Aguarde, atualizando...");
+            load.OpenLoad("Aguarde, atualizando...");
 
             // The loading notice stays open for the whole awaited reload.
             await new RestApi().RunApi();
-            share.CloseLoad();
+            load.CloseLoad();
             // Created only after the reload, so the start screen reflects the refreshed catalogue.
             new SetMainPage();
         }
