@@ -3,7 +3,6 @@ using System;
 using App2.Interfaces;
 using App2.ViewModels;
 using Xamarin.Forms;
-using App2.Controls;
 using System.Threading.Tasks;
 using App2.Helpers;
 using App2.Models;
@@ -21,7 +20,6 @@ namespace App2.Views
 		public ItemDetailPage()
 		{
 			InitializeComponent();
-            new App2.Controls.AdMobBuddyControl();
         }
 
 		public ItemDetailPage(ItemDetailViewModel viewModel)
@@ -29,8 +27,6 @@ namespace App2.Views
 			InitializeComponent();
 
 			BindingContext = this.viewModel = viewModel;			
-			new App2.Controls.AdMobBuddyControlLarge();
-            new App2.Controls.AdMobBuddyControl();
 			Init();
 		}
 

@@ -8,7 +8,6 @@ using App2.Interfaces;
 using App2.Helpers;
 using App2.Services;
 using System.Linq.Expressions;
-using App2.Controls;
 
 namespace App2.Views
 {
@@ -26,10 +25,6 @@ namespace App2.Views
             ImageTop.Source = new UriImageSource { Uri = new Uri(video.Image), CachingEnabled = true };
             LabelDescription.Text = video.Name;
             ButtonPlay.Clicked += ButtonPlay_Clicked;
-            AdMobBuddyControlLarge ad = new AdMobBuddyControlLarge {
-                
-
-            };
             Init();
         }
         private async void Init() {

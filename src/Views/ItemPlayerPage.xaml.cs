@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-using App2.Controls;
 using App2.Helpers;
 using App2.Interfaces;
 using App2.Models;
@@ -28,8 +27,6 @@ namespace App2.Views
             ImageTop.Source = new UriImageSource { Uri = new Uri(video.Image), CachingEnabled = true };
             LabelDescription.Text = video.Name;
             ButtonPlay.Clicked += ButtonPlay_Clicked;
-
-            AdMobBuddyControlLarge ad = new AdMobBuddyControlLarge();
             Init();
         }
         async void Init()

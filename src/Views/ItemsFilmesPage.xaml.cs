@@ -7,7 +7,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using App2.Interfaces;
 using App2.Helpers;
-using App2.Controls;
 
 namespace App2.Views
 {
@@ -53,8 +52,6 @@ namespace App2.Views
                 btnAvaliar.Clicked += toolbarAvaliar_Clicked;
                 this.ToolbarItems.Add(btnAvaliar);
             }
-
-            var BrowseItemsPage = new AdMobBuddyControl();
         }
 
         private void ToolbarShare_Clicked(object sender, EventArgs e)

@@ -36,8 +36,6 @@ namespace App2.Views
 		        rateItem.Clicked += toolbarAvaliar_Clicked;
 		        ToolbarItems.Add(rateItem);
             }
-
-		    var banner = new App2.Controls.AdMobBuddyControl();
 		}
 
 	    private void ToolbarShare_Clicked(object sender, EventArgs e)

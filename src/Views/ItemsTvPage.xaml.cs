@@ -1,4 +1,3 @@
-using App2.Controls;
 using App2.Interfaces;
 using App2.Models;
 using App2.Services;
@@ -35,8 +34,6 @@ namespace App2.Views
                 rateItem.Clicked += toolbarAvaliar_Clicked;
                 ToolbarItems.Add(rateItem);
             }
-            var addmob = new AdMobBuddyControl();
-            
         }
 
         private void ToolbarShare_Clicked(object sender, EventArgs e)
