@@ -121,7 +121,7 @@ namespace App2.Views
             // removed message.
             await DisplayAlert(
                 Aplicativo.Title,
-                string.Format("{0}", favorito == null ? "Este item foi adicionado aos favoritos!" : "Este item foi removido dos favoritos!"),
+                favorito == null ? "Este item foi adicionado aos favoritos!" : "Este item foi removido dos favoritos!",
                 "OK");
 
             // Reloads the shared list so it reflects the change.

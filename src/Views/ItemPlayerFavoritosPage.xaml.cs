@@ -61,7 +61,7 @@ namespace App2.Views
             }
             // The message is chosen from the state read before the change: null means the item was
             // just added.
-            await DisplayAlert(Aplicativo.Title, $"{ (favorito == null ? "Este item foi adicionado aos favoritos!" : "Este item foi removido dos favoritos!")}", "OK");
+            await DisplayAlert(Aplicativo.Title, favorito == null ? "Este item foi adicionado aos favoritos!" : "Este item foi removido dos favoritos!", "OK");
             // Reloads the favourites list when its view model exists, so it shows the change.
             if(Aplicativo.viewModel!=null)
                 Aplicativo.viewModel.LoadItemsCommand.Execute(null);

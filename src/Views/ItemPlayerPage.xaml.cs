@@ -53,8 +53,7 @@ namespace App2.Views
             // The star item is removed and only re-added after the toggle finishes, so a second
             // tap cannot start an overlapping add or delete.
             this.ToolbarItems.Remove(toolbarFavorito);
-            var fav = await new Repository<Favorito>().Get(m => m.Id.Equals(_video.Id));
-            Favorito favorito = fav;
+            Favorito favorito = await new Repository<Favorito>().Get(m => m.Id.Equals(_video.Id));
             // favorito keeps the state from before the toggle: null means the item was just added,
             // which drives both the message and the new icon.
             if (favorito == null)
@@ -78,7 +77,7 @@ namespace App2.Views
                 await new Repository<Favorito>().DeleteItemAsync(favoritoGuardado);
                 rep.Dispose();
             }
-            await this.DisplayAlert(Aplicativo.Title, $"{(favorito == null ? "Este item foi adicionado aos favoritos!" :"Este item foi removido dos favoritos!")}", "OK");
+            await this.DisplayAlert(Aplicativo.Title, favorito == null ? "Este item foi adicionado aos favoritos!" : "Este item foi removido dos favoritos!", "OK");
 
             if (Aplicativo.viewModel != null)
             {
