@@ -10,7 +10,7 @@ using static App2.Tests.Sessao;
 namespace App2.Tests
 {
     /// <summary>
-    /// The jobs of the app's screens, driven as a user drives them, on data put in beforehand.
+    /// The app's screens, driven as a user drives them, on data put in beforehand.
     /// </summary>
     public class Telas
     {
