@@ -1,3 +1,4 @@
+using App2.Helpers;
 using App2.Models;
 using Xunit;
 using static App2.Tests.Sessao;
@@ -82,7 +83,7 @@ namespace App2.Tests
             {
                 servidor.Versao(versao =>
                 {
-                    versao["VersaoApp"] = 19;
+                    versao["VersaoApp"] = Aplicativo.NumeroDaVersao + 1;
                     versao["Force"] = forcado;
                 });
                 var sessao = new Sessao(servidor.Endereco);
